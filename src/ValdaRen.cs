@@ -38,10 +38,10 @@ internal partial class Module1
     internal static uint __exit_list_size_app_domain;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+    internal static unsafe void* __onexitbegin_app_domain;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* __onexitend_app_domain;
+    internal static unsafe void* __onexitend_app_domain;
 
     [FixedAddressValueType]
     internal static unsafe void* s_lockHandle;
@@ -54,7 +54,7 @@ internal partial class Module1
     public static extern unsafe void* _getFiberPtrId();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "_amsg_exit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _amsg_exit(int errorCode);
 
@@ -63,97 +63,87 @@ internal partial class Module1
     public static extern void __security_init_cookie();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", EntryPoint = "Sleep", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint milliseconds);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowModuleLoadException(string message, Exception innerException);
+    public static partial void ThrowModuleLoadException(string message, Exception innerException);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcm90.dll", EntryPoint = "ThrowModuleLoadException", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void ThrowModuleLoadException(string message);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcm90.dll", EntryPoint = "ThrowModuleLoadFailure", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void ThrowModuleLoadFailure();
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException);
+    public static partial void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException);
+
+    [SuppressUnmanagedCodeSecurity]
+    public static partial void RegisterModuleUninitializer(EventHandler handler);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void RegisterModuleUninitializer(EventHandler handler);
-
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "_cexit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void _cexit();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "terminate", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern void terminate();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "ConstructBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.p* ConstructBadAlloc(std.p* target, std.p* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "DestroyBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyBadAlloc(std.p* target);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* @new(uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "free", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void delete(void* pointer);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "DeleteArray", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DeleteArray(void* pointer);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "ConstructException", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* target, std.exception* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "DestroyException", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void DestroyException(std.exception* target);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* _encode_pointer(void* pointer);
+    public static unsafe partial void* _encode_pointer(void* pointer);
+
+    [SuppressUnmanagedCodeSecurity]
+    public static unsafe partial void* _decode_pointer(void* pointer);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* _decode_pointer(void* pointer);
-
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "_encoded_null", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* _encoded_null();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__FrameUnwindFilter", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* exceptionPointers);
 
@@ -166,7 +156,7 @@ internal partial class Module1
     public static extern unsafe void AddMillisecondsToQS_Time(s_QS_Time* source, int milliseconds, s_QS_Time* destination);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", EntryPoint = "CloseHandle", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int CloseHandle(void* handle);
 
@@ -174,10 +164,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* QSSYS_AllocBasic(uint size);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int strcat_s(sbyte* destination, uint size, sbyte* source);
+    public static unsafe partial int strcat_s(sbyte* destination, uint size, sbyte* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -188,7 +176,7 @@ internal partial class Module1
     public static extern unsafe int QSR_GetIntFromIniFile(e_QS_PathType eGetPathFrom, sbyte* lpAppName, sbyte* lpKeyName, sbyte* sIniFileName, int nDefault);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "memcpy_s", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int memcpy_s(void* destination, uint destinationSize, void* source, uint count);
 
@@ -196,10 +184,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void QSR_CopyDevAddr(s_QS_DeviceAddress* destination, s_QS_DeviceAddress* source);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int strcpy_s(sbyte* destination, uint size, sbyte* source);
+    public static unsafe partial int strcpy_s(sbyte* destination, uint size, sbyte* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -210,7 +196,7 @@ internal partial class Module1
     public static extern unsafe void AddSecondsToQS_Time(s_QS_Time* source, int sec, s_QS_Time* destination);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "memset", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* memset(void* destination, int value, uint count);
 
@@ -226,9 +212,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe e_QSR_RESULT CameraSendFrame(CqhCamera* _this, s_QSR_HWVFrame* pFrame, [MarshalAs(UnmanagedType.U1)] bool bSendToHardware);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void CameraReportTime(CqhCamera* _this, s_QS_Time* pTime);
+    public static unsafe partial void CameraReportTime(CqhCamera* _this, s_QS_Time* pTime);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -303,7 +288,7 @@ internal partial class Module1
     public static extern unsafe e_QSR_RESULT CameraMapFrame(CqhCamera* _this, s_QSR_HWVFrame* pFrameToMap);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "vsprintf_s", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int vsprintf_s(sbyte* buffer, uint size, sbyte* format, sbyte* argList);
 
@@ -311,13 +296,11 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void QSSYS_DeleteBasic(void* pObject, int nDeallocateFlag);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* CreateEventA(_SECURITY_ATTRIBUTES* attributes, int manualReset, int initialState, sbyte* name);
+    public static unsafe partial void* CreateEventA(_SECURITY_ATTRIBUTES* attributes, int manualReset, int initialState, sbyte* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "atoi", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int atoi(sbyte* text);
 
@@ -333,40 +316,33 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void OutputDebugMessageFunc(sbyte* threadName1, int position, sbyte* classInstanceName, uint uClass, sbyte* sFunctionName, s_DebugStream* pAssertStream, uint numArgs, void* arglist, sbyte* format);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void BitstreamInitialize(CMemoryBitstream* _this, byte* data, uint length);
+    public static unsafe partial void BitstreamInitialize(CMemoryBitstream* _this, byte* data, uint length);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe uint BitstreamReadBits(CMemoryBitstream* _this, uint numberOfBits);
+    public static unsafe partial uint BitstreamReadBits(CMemoryBitstream* _this, uint numberOfBits);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int SetEvent(void* handle);
+    public static unsafe partial int SetEvent(void* handle);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe uint WaitForSingleObject(void* handle, uint milliseconds);
+    public static unsafe partial uint WaitForSingleObject(void* handle, uint milliseconds);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", EntryPoint = "SystemTimeToFileTime", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int SystemTimeToFileTime(_SYSTEMTIME* systemTime, _FILETIME* fileTime);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern ulong QSR_GetTickCount();
+    public static partial ulong QSR_GetTickCount();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "memcmp", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int memcmp(void* first, void* second, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "_itoa_s", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int _itoa_s(int value, sbyte* buffer, uint size, int radix);
 
@@ -375,17 +351,17 @@ internal partial class Module1
     public static extern unsafe ulong QS_TimeToMillisecs(s_QS_Time* s_Time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "gmtime", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe tm* _gmtime64(long* time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "GetExceptionWhat", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* GetExceptionWhat(std.exception* exception);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "memcpy", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* memcpy(void* destination, void* source, uint count);
 
@@ -394,7 +370,7 @@ internal partial class Module1
     public static extern unsafe void OutputDebugValueFunc(sbyte* threadName, int position, sbyte* classInstanceName, uint uClass, sbyte* valueName, ulong value, s_DebugStream* pAssertStream, uint numArgs, void* arglist, sbyte* format);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "ioctlsocket", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int ioctlsocket(uint socketHandle, int command, uint* argument);
 
@@ -452,7 +428,7 @@ internal partial class Module1
     public static extern unsafe byte* RtpPacketGetPayload(CqhRTPPacket* _this);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "connect", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int connect(uint socketHandle, sockaddr* address, int addressLength);
 
@@ -461,12 +437,12 @@ internal partial class Module1
     public static extern unsafe e_QSR_RESULT QS_TimeToString(s_QS_Time* sTime, uint stringSize, sbyte* str);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "inet_addr", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint inet_addr(sbyte* address);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "htonl", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint htonl(uint value);
 
@@ -499,7 +475,7 @@ internal partial class Module1
     public static extern unsafe CqhRTSPClientOverUDPM* ConstructRtspClientOverUdpMulticast(CqhRTSPClientOverUDPM* _this, byte* pApplicationData, s_DebugEntity* pDebugEntity, ushort iNewRTSPClientPort, e_QS_FrameFormat eNewOutputFormat);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAGetLastError", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int WSAGetLastError();
 
@@ -512,19 +488,17 @@ internal partial class Module1
     public static extern unsafe e_QSR_RESULT HardwareUnregisterEventHandler(CqhHardware* _this, IEventHandler* pEventHandler, void* pObject);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "htons", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern ushort htons(ushort value);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "_purecall", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int _purecall();
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void _invalid_parameter_noinfo();
+    public static partial void _invalid_parameter_noinfo();
 
     [return: MarshalAs(UnmanagedType.U1)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -532,27 +506,27 @@ internal partial class Module1
     public static extern unsafe bool DecodeSequenceParameterSet(byte* bytes, uint sequence_parameter_set_byte_arr_size, s_SequenceParameterSet* pSeqParamSet);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "setsockopt", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int setsockopt(uint socketHandle, int level, int optionName, sbyte* optionValue, int optionLength);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "recv", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int recv(uint socketHandle, sbyte* buffer, int length, int flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "bind", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int bind(uint socketHandle, sockaddr* address, int addressLength);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "socket", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint socket(int addressFamily, int type, int protocol);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "close", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int closesocket(uint socketHandle);
 
@@ -565,62 +539,62 @@ internal partial class Module1
     public static extern unsafe CqhRTSPClientOverUDPU* ConstructRtspClientOverUdpUnicast(CqhRTSPClientOverUDPU* _this, byte* pApplicationData, s_DebugEntity* pDebugEntity, ushort iNewUDPDataPort, e_QS_FrameFormat eNewOutputFormat, int iNewMaximumPacketSize);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "send", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int send(uint socketHandle, sbyte* buffer, int length, int flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__CxxQueryExceptionSize", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int __CxxQueryExceptionSize();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__CxxDetectRethrow", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxDetectRethrow(void* exceptionPointers);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__CxxUnregisterExceptionObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void __CxxUnregisterExceptionObject(void* exceptionRecord, int leave);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__CxxExceptionFilter", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* reserved);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__CxxRegisterExceptionObject", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int __CxxRegisterExceptionObject(void* exceptionPointers, void* exceptionRecord);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "strlen", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint strlen(sbyte* text);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAStartup", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int WSAStartup(ushort version, WSAData* data);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", EntryPoint = "GetLastError", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern uint GetLastError();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "gethostbyname", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe hostent* gethostbyname(sbyte* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "getsockopt", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int getsockopt(uint socketHandle, int level, int optionName, sbyte* optionValue, int* optionLength);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "ConstructBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.p* ConstructBadAlloc(std.p* target, sbyte* message);
 
@@ -629,17 +603,15 @@ internal partial class Module1
     public static extern unsafe int DebugInitializeOnce(sbyte* sHost, sbyte* sUserName, sbyte* sPassword);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "_CxxThrowException", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void _CxxThrowException(void* pExceptionObject, _s__ThrowInfo* pThrowInfo);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void TerminateDebugEntity(s_DebugEntity* debugEntity);
+    public static unsafe partial void TerminateDebugEntity(s_DebugEntity* debugEntity);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe CqhHardware* ConstructHardware(CqhHardware* _this);
+    public static unsafe partial CqhHardware* ConstructHardware(CqhHardware* _this);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -785,9 +757,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void HardwareSoundCardReply(CqhHardware* _this, e_QSR_RESULT eResult, uint nContextID, uint nValue);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void HardwareResetReply(CqhHardware* _this, e_QSR_RESULT eResult, uint nContextID, uint nValue);
+    public static unsafe partial void HardwareResetReply(CqhHardware* _this, e_QSR_RESULT eResult, uint nContextID, uint nValue);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -821,9 +792,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void HardwareReportFpsRate(CqhHardware* _this, uint nCameraNumber, s_QSD_MoreInfoHWFPSRate* pRate);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe CqhCamera* HardwareGetCamera(CqhHardware* _this, uint nCameraID);
+    public static unsafe partial CqhCamera* HardwareGetCamera(CqhHardware* _this, uint nCameraID);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -837,9 +807,8 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void HardwareRemoveAllDevices(CqhHardware* _this);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void HardwareAddDevice(CqhHardware* _this, void* pDevice);
+    public static unsafe partial void HardwareAddDevice(CqhHardware* _this, void* pDevice);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -885,7 +854,7 @@ internal partial class Module1
     public static extern unsafe void InitializeDebugEntity(s_DebugStream* pStream, s_DebugEntity* entity, uint instanceValue, void* pObject, sbyte* pObjectPrefix);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__RTDynamicCast", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* __RTDynamicCast(void* pointer, int vfDelta, void* sourceType, void* targetType, int isReference);
 
@@ -893,98 +862,92 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* DeviceGetName(CqhDevice* _this);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe uint DeviceGetId(CqhDevice* _this);
+    public static unsafe partial uint DeviceGetId(CqhDevice* _this);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "ConstructException", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* target, sbyte** message);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "ConstructException", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe std.exception* ConstructException(std.exception* target);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAConnect", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int WSAConnect(uint socketHandle, sockaddr* address, int addressLength, _WSABUF* callerData, _WSABUF* calleeData, _QualityOfService* socketQos, _QualityOfService* groupQos);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAEventSelect", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int WSAEventSelect(uint socketHandle, void* eventHandle, int networkEvents);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSACreateEvent", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* WSACreateEvent();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "fflush", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int fflush(_iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "strchr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* NativeStrchr(sbyte* text, int character);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "__iob_func", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe _iobuf* __iob_func();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "strstr", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe sbyte* NativeStrstr(sbyte* text, sbyte* subText);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAResetEvent", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int WSAResetEvent(void* eventHandle);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "strncmp", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe int strncmp(sbyte* first, sbyte* second, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSASocketA", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint WSASocketA(int addressFamily, int type, int protocol, _WSAPROTOCOL_INFOA* protocolInfo, uint group, uint flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint = "memmove", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe void* memmove(void* destination, void* source, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "WSAWaitForMultipleEvents", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern unsafe uint WSAWaitForMultipleEvents(uint eventCount, void** events, int waitAll, uint timeout, int alertable);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void QSR_CloseThreadHandle(void* hThread);
+    public static unsafe partial void QSR_CloseThreadHandle(void* hThread);
+
+    [SuppressUnmanagedCodeSecurity]
+    public static unsafe partial int QueryPerformanceFrequency(_LARGE_INTEGER* frequency);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int QueryPerformanceFrequency(_LARGE_INTEGER* frequency);
-
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", EntryPoint = "ntohs", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
     public static extern ushort ntohs(ushort value);
 
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe int QueryPerformanceCounter(_LARGE_INTEGER* counter);
+    public static unsafe partial int QueryPerformanceCounter(_LARGE_INTEGER* counter);
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsSafeToInitialize()
@@ -1662,7 +1625,7 @@ internal partial class Module1
 
     internal static unsafe void ReportEventTime(CqhValdaRenCamera* _this, s_QS_Time* pEventTime)
     {
-        avq(_this->m_hDevicePrivate, pEventTime);
+        CameraReportTime(_this->m_hDevicePrivate, pEventTime);
     }
 
     internal static unsafe int AppendString(a.ck* _Dest, sbyte* _Source)
@@ -1679,19 +1642,19 @@ internal partial class Module1
 
     internal static unsafe std._Iterator_base_aux* InitializeIterator(std._Iterator_base_aux* _this)
     {
-        *(int*)_this = 0;
+        *(void**)_this = null;
         return _this;
     }
 
     internal static unsafe void AdoptContainer(std._Iterator_base_aux* _this, std._Container_base_aux* _Pcont)
     {
-        *(int*)_this = *(int*)_Pcont;
+        *(void**)_this = *(void**)_Pcont;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool HasContainer(std._Iterator_base_aux* _this)
     {
-        bool result = *(int*)_this != 0;
+        bool result = *(void**)_this != null;
         return result;
     }
 
@@ -1919,19 +1882,19 @@ internal partial class Module1
     internal static unsafe CqhRTPPacket* PeekFirstPacket(dn* _this)
     {
         CqhRTPPacket* result;
-        if (WaitForSingleObject(*(void**)((byte*)_this + 32), 10000u) != 0)
+        if (WaitForSingleObject(*(void**)((byte*)_this + 8 * sizeof(void*)), 10000u) != 0)
         {
             result = null;
         }
-        else if (GetPacketListSize((std.dp*)((byte*)_this + 4)) == 0)
+        else if (GetPacketListSize((std.dp*)((byte*)_this + sizeof(void*))) == 0)
         {
-            SetEvent(*(void**)((byte*)_this + 32));
+            SetEvent(*(void**)((byte*)_this + 8 * sizeof(void*)));
             result = null;
         }
         else
         {
-            CqhRTPPacket* packet = *(CqhRTPPacket**)ash((std.dp*)((byte*)_this + 4));
-            SetEvent(*(void**)((byte*)_this + 32));
+            CqhRTPPacket* packet = *(CqhRTPPacket**)ash((std.dp*)((byte*)_this + sizeof(void*)));
+            SetEvent(*(void**)((byte*)_this + 8 * sizeof(void*)));
             result = packet;
         }
         return result;
@@ -1939,13 +1902,13 @@ internal partial class Module1
 
     internal static unsafe uint GetPacketListSize(std.dp* _this)
     {
-        uint result = (uint)(*(int*)((sbyte*)_this + 24));
+        uint result = (uint)(*(int*)((sbyte*)_this + 6 * sizeof(void*)));
         return result;
     }
 
     internal static unsafe std.dp.dr* GetPacketListBegin(std.dp* _this, std.dp.dr* result)
     {
-        ConstructPacketIterator(result, *NextPacketNode(*(std.ds._Node**)((byte*)_this + 20)), _this);
+        ConstructPacketIterator(result, *NextPacketNode(*(std.ds._Node**)((byte*)_this + 5 * sizeof(void*))), _this);
         return result;
     }
 
@@ -1973,24 +1936,24 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        if (*(int*)((sbyte*)_this + 4) == *(int*)((byte*)aqs((std._Iterator_base_aux*)_this) + 20))
+        if (*(void**)((sbyte*)_this + sizeof(void*)) == *(void**)((byte*)aqs((std._Iterator_base_aux*)_this) + 5 * sizeof(void*)))
         {
             _invalid_parameter_noinfo();
         }
-        CqhRTPPacket** result = GetPacketNodeValue(*(std.ds._Node**)((sbyte*)_this + 4));
+        CqhRTPPacket** result = GetPacketNodeValue(*(std.ds._Node**)((sbyte*)_this + sizeof(void*)));
         return result;
     }
 
     internal static unsafe CqhRTPPacket** GetPacketNodeValue(std.ds._Node* _Pnode)
     {
-        CqhRTPPacket** result = (CqhRTPPacket**)((sbyte*)_Pnode + 8);
+        CqhRTPPacket** result = (CqhRTPPacket**)((sbyte*)_Pnode + 2 * sizeof(void*));
         return result;
     }
 
     internal static unsafe std.dp.dq* ConstructPacketConstIterator(std.dp.dq* _this, std.ds._Node* _Pnode, std.dp* _Plist)
     {
         ConstructPacketIteratorBase((std.dt*)_this);
-        *(std.ds._Node**)((sbyte*)_this + 4) = _Pnode;
+        *(std.ds._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
         if (_Plist == null)
         {
             _invalid_parameter_noinfo();
@@ -2891,7 +2854,7 @@ internal partial class Module1
 
     internal static unsafe e_QSR_RESULT VisionRequestCameraReset(CqhValdaRenVision* _this, uint nCameraNumber, uint nContextID)
     {
-        avm(_this, e_QSR_RESULT.e_QSR_BAD_PARAMETER, nContextID);
+        HardwareResetReply((CqhHardware*)_this, e_QSR_RESULT.e_QSR_BAD_PARAMETER, nContextID, 0u);
         e_QSR_RESULT result = e_QSR_RESULT.e_QSR_OK;
         return result;
     }
@@ -2905,29 +2868,29 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ClearDeviceList(cf* _this)
     {
-        if (WaitForSingleObject(*(void**)((sbyte*)_this + 32), 10000u) != 0)
+        if (WaitForSingleObject(*(void**)((sbyte*)_this + 8 * sizeof(void*)), 10000u) != 0)
         {
             return false;
         }
-        ClearDeviceNodes((std.cg*)((sbyte*)_this + 4));
-        SetEvent(*(void**)((sbyte*)_this + 32));
+        ClearDeviceNodes((std.cg*)((sbyte*)_this + sizeof(void*)));
+        SetEvent(*(void**)((sbyte*)_this + 8 * sizeof(void*)));
         return true;
     }
 
     internal static unsafe std.cg.et* GetDeviceListBegin(std.cg* _this, std.cg.et* result)
     {
-        ConstructDeviceIterator(result, *NextDeviceNode(*(std.ch._Node**)((sbyte*)_this + 20)), _this);
+        ConstructDeviceIterator(result, *NextDeviceNode(*(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*))), _this);
         return result;
     }
 
     internal static unsafe void ClearDeviceNodes(std.cg* _this)
     {
-        std.ch._Node* head = *(std.ch._Node**)((sbyte*)_this + 20);
+        std.ch._Node* head = *(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*));
         std.ch._Node* node = *NextDeviceNode(head);
         *NextDeviceNode(head) = head;
         *PreviousDeviceNode(head) = head;
-        *(int*)((sbyte*)_this + 24) = 0;
-        while (node != *(std.ch._Node**)((sbyte*)_this + 20))
+        *(int*)((sbyte*)_this + 6 * sizeof(void*)) = 0;
+        while (node != *(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*)))
         {
             std.ch._Node* next = *NextDeviceNode(node);
             DestroyDeviceNode((std.ci*)((sbyte*)_this + 8), node);
@@ -2944,7 +2907,7 @@ internal partial class Module1
 
     internal static unsafe std.ch._Node** PreviousDeviceNode(std.ch._Node* _Pnode)
     {
-        std.ch._Node** result = (std.ch._Node**)((sbyte*)_Pnode + 4);
+        std.ch._Node** result = (std.ch._Node**)((sbyte*)_Pnode + sizeof(void*));
         return result;
     }
 
@@ -2966,13 +2929,13 @@ internal partial class Module1
 
     internal static unsafe std.ch._Node* GetDeviceIteratorNode(std.cg.es* _this)
     {
-        std.ch._Node* result = *(std.ch._Node**)((sbyte*)_this + 4);
+        std.ch._Node* result = *(std.ch._Node**)((sbyte*)_this + sizeof(void*));
         return result;
     }
 
     internal static unsafe CqhDevice** GetDeviceNodeValue(std.ch._Node* _Pnode)
     {
-        CqhDevice** result = (CqhDevice**)((sbyte*)_Pnode + 8);
+        CqhDevice** result = (CqhDevice**)((sbyte*)_Pnode + 2 * sizeof(void*));
         return result;
     }
 
@@ -3006,7 +2969,7 @@ internal partial class Module1
     internal static unsafe std.cg.es* ConstructDeviceConstIterator(std.cg.es* _this, std.ch._Node* _Pnode, std.cg* _Plist)
     {
         ConstructDeviceIteratorBase((std.ev*)_this);
-        *(std.ch._Node**)((sbyte*)_this + 4) = _Pnode;
+        *(std.ch._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
         if (_Plist == null)
         {
             _invalid_parameter_noinfo();
