@@ -1,4 +1,5 @@
 using System.Text;
+using System.Threading;
 using Xunit;
 
 public unsafe class DataTests
@@ -38,6 +39,42 @@ public unsafe class DataTests
             Assert.False(Module1.IsPresenceAlive(camera));
             Module1.ParseApplicationData(camera, data);
             Assert.True(Module1.IsPresenceAlive(camera));
+        }
+    }
+
+    [Fact]
+    public void TimingAndCStrings()
+    {
+        long frequency = 0, first = 0, second = 0;
+        Module1.hr_freq(&frequency);
+        Assert.True(frequency > 0);
+        Module1.hr_timer(&first);
+        Thread.Sleep(2);
+        Module1.hr_timer(&second);
+        Assert.True(second > first);
+
+        long instant = 1000000000L;
+        int* time = (int*)Module1.GmTime64(&instant);
+        Assert.Equal(new[] { 40, 46, 1, 9, 8, 101 }, new[] { time[0], time[1], time[2], time[3], time[4], time[5] });
+
+        using (Native native = new Native())
+        {
+            sbyte* text = native.Text("get.oid?2.4");
+            Assert.Equal("oid?2.4", new string(Module1.strchr(text, 'o')));
+            Assert.True(Module1.strchr(text, 'z') == null);
+            Assert.Equal("?2.4", new string(Module1.strstr(text, native.Text("?2"))));
+            Assert.True(Module1.strstr(text, native.Text("xmp")) == null);
+
+            a.ck* shortText = native.New<a.ck>();
+            Assert.Equal(0, Module1.AppendString(shortText, native.Text("get.oid")));
+            Assert.Equal(0, Module1.AppendString(shortText, native.Text("?2.4")));
+            Assert.Equal("get.oid?2.4", new string((sbyte*)shortText));
+            Assert.Equal(34, Module1.AppendString(shortText, native.Text("?2.4")));
+            Assert.Equal("", new string((sbyte*)shortText));
+
+            a.cp* longText = native.New<a.cp>();
+            Assert.Equal(0, Module1.CopyString(longText, text));
+            Assert.Equal("get.oid?2.4", new string((sbyte*)longText));
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
+using Xunit;
+
+// The tests share the module's process state and native descriptors: run them one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Zeroed native memory laid out as the driver reads it, freed with the test.
 internal sealed unsafe class Native : IDisposable
