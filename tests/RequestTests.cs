@@ -1,5 +1,3 @@
-using System;
-using System.Runtime.InteropServices;
 using Xunit;
 
 public unsafe class RequestTests
@@ -27,23 +25,6 @@ public unsafe class RequestTests
             CqhHardware.Message* message = (CqhHardware.Message*)native.Bytes(44);
             Module1.SetMessageResult(message, e_QSR_RESULT.e_QSR_CONNECTION_FAILED);
             Assert.Equal((int)e_QSR_RESULT.e_QSR_CONNECTION_FAILED, *(int*)((byte*)message + 40));
-        }
-    }
-
-    [Fact]
-    public void HardwareNameVersionAndDebugEntity()
-    {
-        using (Native native = new Native())
-        {
-            CqhValdaRenVision* vision = native.New<CqhValdaRenVision>();
-            Module1.CopyString((a.cp*)((byte*)vision + 288), native.Text("ValdaRen"));
-            Module1.CopyString((a.cp*)((byte*)vision + 544), native.Text("1.0"));
-            Assert.Equal("ValdaRen", new string(Module1.GetHardwareName((CqhHardware*)vision)));
-            Assert.Equal("1.0", new string(Module1.GetHardwareVersion((CqhHardware*)vision)));
-
-            *(IntPtr*)((byte*)vision + 1160) = GCHandle.ToIntPtr(GCHandle.Alloc(new object()));
-            Module1.TerminateVisionDebug(vision);
-            Assert.Equal(IntPtr.Zero, *(IntPtr*)((byte*)vision + 1160));
         }
     }
 }

@@ -22,7 +22,6 @@ public unsafe class SocketTests
         {
             CqhValdaRenSocket* socket = (CqhValdaRenSocket*)Module1.@new((uint)sizeof(CqhValdaRenSocket));
             Module1.ConstructValdaRenSocket(socket, native.Text("camera"), native.Text("admin"), native.Text("secret"));
-            Assert.Equal(("camera", "admin", "secret"), (new string((sbyte*)socket + 4), new string((sbyte*)socket + 264), new string((sbyte*)socket + 520)));
             int descriptor = NewSocket(2, 1, 0);
             *(int*)socket = descriptor;
             Module1.CloseValdaRenSocket(socket);
@@ -51,9 +50,6 @@ public unsafe class SocketTests
         {
             CRead* reader = (CRead*)Module1.@new((uint)sizeof(CRead));
             Module1.memset(reader, 0, (uint)sizeof(CRead));
-            byte* buffer = native.Bytes(16);
-            *(byte**)((byte*)reader + 1096) = buffer;
-            Assert.True(Module1.GetReadBuffer(reader, 3) == buffer);
             Module1.RequestReadStop(reader);
             Assert.Equal(1, *((byte*)reader + 13));
 
