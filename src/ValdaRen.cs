@@ -526,7 +526,7 @@ internal partial class Module1
     public static extern uint socket(int addressFamily, int type, int protocol);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("msvcrt.dll", EntryPoint = "close", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
+    [DllImport("msvcrt.dll", EntryPoint = "close", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     public static extern int closesocket(uint socketHandle);
 
@@ -2375,7 +2375,7 @@ internal partial class Module1
             return false;
         }
         value = ExtractXmpValue(_this, response);
-        if (value.Contains("Err"))
+        if (value != null && value.Contains("Err"))
         {
             useCropOids = true;
             request = "get.oid?1.2.6.2";
@@ -2396,6 +2396,7 @@ internal partial class Module1
         catch (Exception exception)
         {
             SetLastErrorMessage(_this, exception.Message);
+            return false;
         }
         if (useCropOids)
         {

@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 public unsafe class HttpTests : IDisposable
@@ -81,6 +83,15 @@ public unsafe class HttpTests : IDisposable
         {
             Assert.True(Module1.GetSensorSize(Client(port), &width, &height));
             Assert.Equal((2048, 1536), (width, height));
+        }
+
+        port = FreePort();
+        using (HttpListener plain = new HttpListener())
+        {
+            plain.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            plain.Start();
+            Task.Run(() => { for (int request = 0; request < 2; request++) plain.GetContext().Response.Close(Encoding.ASCII.GetBytes("2592"), false); });
+            Assert.True(Module1.GetSensorSize(Client(port), &width, &height));
         }
     }
 
