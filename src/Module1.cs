@@ -5,7 +5,7 @@ internal partial class Module1
 {
     static unsafe Module1()
     {
-        b.LanguageSupport languageSupport;
+        CrtImplementationDetails.LanguageSupport languageSupport;
         ConstructLanguageSupport(&languageSupport);
         try
         {

@@ -17,22 +17,22 @@ internal partial class Module1
     internal static int s_domainUnloadStarted;
 
     [FixedAddressValueType]
-    internal static b.Progress.State s_vtablesState;
+    internal static CrtImplementationDetails.Progress.State s_vtablesState;
 
     [FixedAddressValueType]
     internal static bool s_entered;
 
     [FixedAddressValueType]
-    internal static b.Progress.State s_nativeState;
+    internal static CrtImplementationDetails.Progress.State s_nativeState;
 
     [FixedAddressValueType]
     internal static int s_domainInitialized;
 
     [FixedAddressValueType]
-    internal static b.Progress.State s_perProcessState;
+    internal static CrtImplementationDetails.Progress.State s_perProcessState;
 
     [FixedAddressValueType]
-    internal static b.Progress.State s_perAppDomainState;
+    internal static CrtImplementationDetails.Progress.State s_perAppDomainState;
 
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
@@ -979,11 +979,11 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool NeedsInitialization()
     {
-        if (amq() && !fz)
+        if (HasPerProcess() && !s_perProcessInitialized)
         {
             return true;
         }
-        if ((amr() && !gb) && __native_startup_state == __enative_startup_state.__uninitialized)
+        if ((HasNative() && !s_nativeInitialized) && __native_startup_state == __enative_startup_state.__uninitialized)
         {
             return true;
         }
@@ -1007,34 +1007,34 @@ internal partial class Module1
 
     internal static void ResetPerProcessState()
     {
-        s_perProcessState = b.Progress.State.None;
+        s_perProcessState = CrtImplementationDetails.Progress.State.None;
     }
 
     internal static void ResetNativeState()
     {
-        s_nativeState = b.Progress.State.None;
+        s_nativeState = CrtImplementationDetails.Progress.State.None;
     }
 
     internal static void ResetPerAppDomainState()
     {
-        s_perAppDomainState = b.Progress.State.None;
+        s_perAppDomainState = CrtImplementationDetails.Progress.State.None;
     }
 
     internal static void ResetVtablesState()
     {
-        s_vtablesState = b.Progress.State.None;
+        s_vtablesState = CrtImplementationDetails.Progress.State.None;
     }
 
-    internal static unsafe void InitializeDefaultAppDomain(b.LanguageSupport* support)
+    internal static unsafe void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* support)
     {
-        SetMessage((c*)(support), "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        amt();
+        SetMessage((MessageRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        EnterDefaultDomain();
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void InitializeUninitializer(b.LanguageSupport* support)
+    internal static unsafe void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* support)
     {
-        SetMessage((c*)(support), "The C++ module failed to load during registration for the unload events.\n");
+        SetMessage((MessageRoot*)support, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(DomainUnload);
     }
 
@@ -1046,14 +1046,14 @@ internal partial class Module1
     internal static unsafe int UninitializeDefaultDomain(void* cookie)
     {
         _exit_callback();
-        fz = false;
-        if (gf)
+        s_perProcessInitialized = false;
+        if (s_nativeInitializedByModule)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            gf = false;
+            s_nativeInitializedByModule = false;
         }
-        gb = false;
+        s_nativeInitialized = false;
         return 0;
     }
 
@@ -1065,11 +1065,11 @@ internal partial class Module1
         {
             if (Interlocked.Exchange(ref s_domainUnloadStarted, 1) == 0)
             {
-                bool lastDomain = Interlocked.Decrement(ref gc) == 0;
+                bool lastDomain = Interlocked.Decrement(ref s_domainCount) == 0;
                 _app_exit_callback();
                 if (lastDomain)
                 {
-                    anl();
+                    LeaveDefaultDomain();
                 }
             }
         }
@@ -1077,15 +1077,15 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void Cleanup(b.LanguageSupport* support, Exception innerException)
+    internal static unsafe void Cleanup(CrtImplementationDetails.LanguageSupport* support, Exception innerException)
     {
         try
         {
-            bool lastDomain = Interlocked.Decrement(ref gc) == 0;
+            bool lastDomain = Interlocked.Decrement(ref s_domainCount) == 0;
             RunAppExitCallbacks();
             if (lastDomain)
             {
-                anl();
+                LeaveDefaultDomain();
             }
         }
         catch (Exception exception)
@@ -1100,23 +1100,23 @@ internal partial class Module1
 
     [DebuggerStepThrough]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static unsafe void Initialize(b.LanguageSupport* support)
+    internal static unsafe void Initialize(CrtImplementationDetails.LanguageSupport* support)
     {
         bool counted = false;
         RuntimeHelpers.PrepareConstrainedRegions();
         try
         {
-            SetMessage((c*)(support), "The C++ module failed to load.\n");
+            SetMessage((MessageRoot*)support, "The C++ module failed to load.\n");
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
             }
             finally
             {
-                Interlocked.Increment(ref gc);
+                Interlocked.Increment(ref s_domainCount);
                 counted = true;
             }
-            ani(support);
+            InitializeProcessAndDomain(support);
         }
         catch (Exception exception)
         {
@@ -1124,7 +1124,7 @@ internal partial class Module1
             {
                 Cleanup(support, exception);
             }
-            ThrowModuleLoadException(GetMessage((c*)(support)), exception);
+            ThrowModuleLoadException(GetMessage((MessageRoot*)support), exception);
         }
         catch
         {
@@ -1132,23 +1132,23 @@ internal partial class Module1
             {
                 Cleanup(support, null);
             }
-            ThrowModuleLoadException(GetMessage((c*)(support)), null);
+            ThrowModuleLoadException(GetMessage((MessageRoot*)support), null);
         }
     }
 
-    internal static unsafe b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* support)
+    internal static unsafe CrtImplementationDetails.LanguageSupport* ConstructLanguageSupport(CrtImplementationDetails.LanguageSupport* support)
     {
-        ConstructMessageRoot((c*)(support));
+        ConstructMessageRoot((MessageRoot*)support);
         return support;
     }
 
-    internal static unsafe void DestructLanguageSupport(b.LanguageSupport* support)
+    internal static unsafe void DestructLanguageSupport(CrtImplementationDetails.LanguageSupport* support)
     {
-        DestructMessageRoot((c*)(support));
+        DestructMessageRoot((MessageRoot*)support);
     }
 
     [DebuggerStepThrough]
-    internal static unsafe c* ConstructMessageRoot(c* root)
+    internal static unsafe MessageRoot* ConstructMessageRoot(MessageRoot* root)
     {
         IntPtr handle = (IntPtr)GCHandle.Alloc(null);
         *(IntPtr*)root = handle;
@@ -1156,7 +1156,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void DestructMessageRoot(c* root)
+    internal static unsafe void DestructMessageRoot(MessageRoot* root)
     {
         IntPtr value = *(IntPtr*)root;
         GCHandle gcHandle = (GCHandle)value;
@@ -1165,7 +1165,7 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe c* SetMessage(c* root, string value)
+    internal static unsafe MessageRoot* SetMessage(MessageRoot* root, string value)
     {
         IntPtr handle = *(IntPtr*)root;
         GCHandle gcHandle = (GCHandle)handle;
@@ -1173,7 +1173,7 @@ internal partial class Module1
         return root;
     }
 
-    internal static unsafe string GetMessage(c* root)
+    internal static unsafe string GetMessage(MessageRoot* root)
     {
         IntPtr value = *(IntPtr*)root;
         GCHandle gcHandle = (GCHandle)value;
@@ -1195,7 +1195,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool IsLockInitialized()
     {
-        if (aoc() != null)
+        if (GetLockObject() != null)
         {
             return true;
         }
@@ -1209,7 +1209,7 @@ internal partial class Module1
         {
             object cookie = new object();
             s_lockHandle = null;
-            aob(cookie);
+            SetLockObject(cookie);
             s_lockCount = 0;
         }
         s_lockCount = s_lockCount + 1;
@@ -1229,7 +1229,7 @@ internal partial class Module1
         s_lockCount = s_lockCount - 1;
         if (s_lockCount == 0)
         {
-            aod();
+            FreeLockObject();
         }
     }
 
@@ -1241,9 +1241,9 @@ internal partial class Module1
         if (TryAcquireLock() == expected)
         {
             IntPtr memory = Marshal.AllocHGlobal(128);
-            hd = (delegate*<void>*)_encode_pointer(memory.ToPointer());
-            he = hd;
-            hc = 32u;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(memory.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             result = 1;
         }
         return result;
@@ -1266,7 +1266,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static ModuleHandle GetModuleHandle()
     {
-        return typeof(b.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
     }
 
     [DebuggerStepThrough]

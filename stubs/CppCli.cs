@@ -10,9 +10,9 @@ internal enum __enative_startup_state
 
 // The message root: a GCHandle of the message the module shows when it fails to load.
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct c { }
+internal struct MessageRoot { }
 
-namespace b
+namespace CrtImplementationDetails
 {
     internal struct Progress
     {
@@ -37,45 +37,45 @@ internal partial class Module1
     internal static __enative_startup_state __native_startup_state;
 
     // Per-process part initialized, native part initialized, native part initialized by this start.
-    internal static bool fz;
+    internal static bool s_perProcessInitialized;
 
-    internal static bool gb;
+    internal static bool s_nativeInitialized;
 
-    internal static bool gf;
+    internal static bool s_nativeInitializedByModule;
 
     // Domains counted.
-    internal static int gc;
+    internal static int s_domainCount;
 
     // The process exit list: size, begin, end (encoded).
-    internal static uint hc;
+    internal static uint __exit_list_size;
 
-    internal static unsafe void* hd;
+    internal static unsafe void* __onexitbegin_m;
 
-    internal static unsafe void* he;
+    internal static unsafe void* __onexitend_m;
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool amq()
+    internal static bool HasPerProcess()
     {
         return true;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool amr()
+    internal static bool HasNative()
     {
         return true;
     }
 
-    internal static unsafe void amt()
+    internal static unsafe void EnterDefaultDomain()
     {
         DoNothingCallback(null);
     }
 
-    internal static unsafe void anl()
+    internal static unsafe void LeaveDefaultDomain()
     {
         UninitializeDefaultDomain(null);
     }
 
-    internal static unsafe void ani(b.LanguageSupport* support)
+    internal static unsafe void InitializeProcessAndDomain(CrtImplementationDetails.LanguageSupport* support)
     {
         _initatexit_m();
         _initatexit_app_domain();
@@ -83,23 +83,23 @@ internal partial class Module1
         {
             InitializeDefaultAppDomain(support);
         }
-        fz = true;
+        s_perProcessInitialized = true;
         s_domainInitialized = 1;
         InitializeUninitializer(support);
     }
 
-    internal static unsafe void aob(object cookie)
+    internal static unsafe void SetLockObject(object cookie)
     {
         s_lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(cookie)).ToPointer();
     }
 
-    internal static object aoc()
+    internal static object GetLockObject()
     {
         ValueType handle = GetLockHandle();
         return handle == null ? null : ((GCHandle)handle).Target;
     }
 
-    internal static unsafe void aod()
+    internal static unsafe void FreeLockObject()
     {
         ((GCHandle)GetLockHandle()).Free();
         s_lockHandle = null;
@@ -112,7 +112,7 @@ internal partial class Module1
 
     internal static unsafe void _exit_callback()
     {
-        RunExitList(ref hd, ref he, ref hc);
+        RunExitList(ref __onexitbegin_m, ref __onexitend_m, ref __exit_list_size);
     }
 
     // Mono 6.8 aborts on a pointer to a function pointer, so the lists are held as void*.
