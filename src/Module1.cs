@@ -17,14 +17,14 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe int atg(int nCompression)
+    internal static unsafe int GetQualityFromCompression(int nCompression)
     {
         s_QSR_VideoState videoState;
         *(ushort*)((byte*)&videoState + 8) = (ushort)nCompression;
         return GetValdaRenQuality(&videoState);
     }
 
-    internal static unsafe void aqk(CqhValdaRenCamera* _this, byte[] applicationData)
+    internal static unsafe void ParseApplicationDataFields(CqhValdaRenCamera* _this, byte[] applicationData)
     {
         CMemoryBitstream stream;
         int fields = 0;
@@ -69,7 +69,7 @@ internal partial class Module1
         return value;
     }
 
-    internal static unsafe void axd(byte* src, uint srclen, byte* dst)
+    internal static unsafe void EncodeBase64Block(byte* src, uint srclen, byte* dst)
     {
         byte[] bytes = new byte[srclen];
         Marshal.Copy((IntPtr)src, bytes, 0, (int)srclen);

@@ -1369,7 +1369,7 @@ internal partial class Module1
 
     internal static unsafe void ApplyCompressionQuality(CqhValdaRenCamera* _this)
     {
-        int nValdaRenQuality = atg(*(int*)((byte*)_this + 820));
+        int nValdaRenQuality = GetQualityFromCompression(*(int*)((byte*)_this + 820));
         SetVideoStateQuality(_this, (s_QSR_VideoState*)((sbyte*)_this + 592), nValdaRenQuality);
     }
 
@@ -1614,7 +1614,7 @@ internal partial class Module1
         {
             byte[] array = new byte[length];
             Array.Copy(applicationData, 20, array, 0, length);
-            aqk(_this, array);
+            ParseApplicationDataFields(_this, array);
         }
     }
 
@@ -1628,7 +1628,7 @@ internal partial class Module1
         CameraReportTime(_this->m_hDevicePrivate, pEventTime);
     }
 
-    internal static unsafe int AppendString(a.ck* _Dest, sbyte* _Source)
+    internal static unsafe int AppendString(CppImplementationDetails.CharArray15* _Dest, sbyte* _Source)
     {
         int result = strcat_s((sbyte*)(_Dest), 15u, _Source);
         return result;
@@ -2322,7 +2322,7 @@ internal partial class Module1
             {
                 IntPtr memory = Marshal.StringToHGlobalAnsi(value);
                 sbyte* text = (sbyte*)memory.ToPointer();
-                CopyString((a.cp*)((sbyte*)pStreamDefinition + 272), text);
+                CopyString((CppImplementationDetails.CharArray256*)((sbyte*)pStreamDefinition + 272), text);
                 IntPtr allocated = new IntPtr(text);
                 Marshal.FreeHGlobal(allocated);
             }
@@ -2736,7 +2736,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe int CopyString(a.cp* _Dest, sbyte* _Source)
+    internal static unsafe int CopyString(CppImplementationDetails.CharArray256* _Dest, sbyte* _Source)
     {
         int result = strcpy_s((sbyte*)(_Dest), 256u, _Source);
         return result;
@@ -3083,7 +3083,7 @@ internal partial class Module1
                 return -1;
             }
             int chunk = (srclen > 3) ? 3 : (int)srclen;
-            axd(src, (uint)chunk, dst);
+            EncodeBase64Block(src, (uint)chunk, dst);
             src += chunk;
             srclen -= (uint)chunk;
             dst += 4;

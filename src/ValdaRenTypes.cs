@@ -56,15 +56,15 @@ internal struct cf
 {
 }
 
-namespace a
+namespace CppImplementationDetails
 {
     [StructLayout(LayoutKind.Sequential, Size = 15)]
-    internal struct ck
+    internal struct CharArray15
     {
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 256)]
-    internal struct cp
+    internal struct CharArray256
     {
     }
 }

@@ -65,14 +65,14 @@ public unsafe class DataTests
             Assert.Equal("?2.4", new string(Module1.strstr(text, native.Text("?2"))));
             Assert.True(Module1.strstr(text, native.Text("xmp")) == null);
 
-            a.ck* shortText = native.New<a.ck>();
+            CppImplementationDetails.CharArray15* shortText = native.New<CppImplementationDetails.CharArray15>();
             Assert.Equal(0, Module1.AppendString(shortText, native.Text("get.oid")));
             Assert.Equal(0, Module1.AppendString(shortText, native.Text("?2.4")));
             Assert.Equal("get.oid?2.4", new string((sbyte*)shortText));
             Assert.Equal(34, Module1.AppendString(shortText, native.Text("?2.4")));
             Assert.Equal("", new string((sbyte*)shortText));
 
-            a.cp* longText = native.New<a.cp>();
+            CppImplementationDetails.CharArray256* longText = native.New<CppImplementationDetails.CharArray256>();
             Assert.Equal(0, Module1.CopyString(longText, text));
             Assert.Equal("get.oid?2.4", new string((sbyte*)longText));
         }
