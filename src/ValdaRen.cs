@@ -99,12 +99,12 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [DllImport("msvcrt.dll", EntryPoint = "ConstructBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.p* ConstructBadAlloc(std.p* target, std.p* source);
+    public static extern unsafe std.bad_alloc* ConstructBadAlloc(std.bad_alloc* target, std.bad_alloc* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [DllImport("msvcrt.dll", EntryPoint = "DestroyBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void DestroyBadAlloc(std.p* target);
+    public static extern unsafe void DestroyBadAlloc(std.bad_alloc* target);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [DllImport("msvcrt.dll", EntryPoint = "malloc", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
@@ -596,7 +596,7 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [DllImport("msvcrt.dll", EntryPoint = "ConstructBadAlloc", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern unsafe std.p* ConstructBadAlloc(std.p* target, sbyte* message);
+    public static extern unsafe std.bad_alloc* ConstructBadAlloc(std.bad_alloc* target, sbyte* message);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -1879,81 +1879,81 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe CqhRTPPacket* PeekFirstPacket(dn* _this)
+    internal static unsafe CqhRTPPacket* PeekFirstPacket(LockedPacketList* _this)
     {
         CqhRTPPacket* result;
         if (WaitForSingleObject(*(void**)((byte*)_this + 8 * sizeof(void*)), 10000u) != 0)
         {
             result = null;
         }
-        else if (GetPacketListSize((std.dp*)((byte*)_this + sizeof(void*))) == 0)
+        else if (GetPacketListSize((std.PacketList*)((byte*)_this + sizeof(void*))) == 0)
         {
             SetEvent(*(void**)((byte*)_this + 8 * sizeof(void*)));
             result = null;
         }
         else
         {
-            CqhRTPPacket* packet = *(CqhRTPPacket**)ash((std.dp*)((byte*)_this + sizeof(void*)));
+            CqhRTPPacket* packet = *(CqhRTPPacket**)GetPacketListFront((std.PacketList*)((byte*)_this + sizeof(void*)));
             SetEvent(*(void**)((byte*)_this + 8 * sizeof(void*)));
             result = packet;
         }
         return result;
     }
 
-    internal static unsafe uint GetPacketListSize(std.dp* _this)
+    internal static unsafe uint GetPacketListSize(std.PacketList* _this)
     {
         uint result = (uint)(*(int*)((sbyte*)_this + 6 * sizeof(void*)));
         return result;
     }
 
-    internal static unsafe std.dp.dr* GetPacketListBegin(std.dp* _this, std.dp.dr* result)
+    internal static unsafe std.PacketList.Iterator* GetPacketListBegin(std.PacketList* _this, std.PacketList.Iterator* result)
     {
-        ConstructPacketIterator(result, *NextPacketNode(*(std.ds._Node**)((byte*)_this + 5 * sizeof(void*))), _this);
+        ConstructPacketIterator(result, *NextPacketNode(*(std.PacketListNodes._Node**)((byte*)_this + 5 * sizeof(void*))), _this);
         return result;
     }
 
-    internal static unsafe CqhRTPPacket** DereferencePacketIterator(std.dp.dr* _this)
+    internal static unsafe CqhRTPPacket** DereferencePacketIterator(std.PacketList.Iterator* _this)
     {
-        CqhRTPPacket** result = GetPacketIteratorValue((std.dp.dq*)_this);
+        CqhRTPPacket** result = GetPacketIteratorValue((std.PacketList.ConstIterator*)_this);
         return result;
     }
 
-    internal static unsafe std.ds._Node** NextPacketNode(std.ds._Node* _Pnode)
+    internal static unsafe std.PacketListNodes._Node** NextPacketNode(std.PacketListNodes._Node* _Pnode)
     {
-        std.ds._Node** result = (std.ds._Node**)(_Pnode);
+        std.PacketListNodes._Node** result = (std.PacketListNodes._Node**)_Pnode;
         return result;
     }
 
-    internal static unsafe std.dp.dr* ConstructPacketIterator(std.dp.dr* _this, std.ds._Node* _Pnode, std.dp* _Plist)
+    internal static unsafe std.PacketList.Iterator* ConstructPacketIterator(std.PacketList.Iterator* _this, std.PacketListNodes._Node* _Pnode, std.PacketList* _Plist)
     {
-        ConstructPacketConstIterator((std.dp.dq*)_this, _Pnode, _Plist);
+        ConstructPacketConstIterator((std.PacketList.ConstIterator*)_this, _Pnode, _Plist);
         return _this;
     }
 
-    internal static unsafe CqhRTPPacket** GetPacketIteratorValue(std.dp.dq* _this)
+    internal static unsafe CqhRTPPacket** GetPacketIteratorValue(std.PacketList.ConstIterator* _this)
     {
         if (!HasContainer((std._Iterator_base_aux*)_this))
         {
             _invalid_parameter_noinfo();
         }
-        if (*(void**)((sbyte*)_this + sizeof(void*)) == *(void**)((byte*)aqs((std._Iterator_base_aux*)_this) + 5 * sizeof(void*)))
+        if (*(void**)((sbyte*)_this + sizeof(void*)) == *(void**)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_this) + 5 * sizeof(void*)))
         {
             _invalid_parameter_noinfo();
         }
-        CqhRTPPacket** result = GetPacketNodeValue(*(std.ds._Node**)((sbyte*)_this + sizeof(void*)));
+        CqhRTPPacket** result = GetPacketNodeValue(*(std.PacketListNodes._Node**)((sbyte*)_this + sizeof(void*)));
         return result;
     }
 
-    internal static unsafe CqhRTPPacket** GetPacketNodeValue(std.ds._Node* _Pnode)
+    internal static unsafe CqhRTPPacket** GetPacketNodeValue(std.PacketListNodes._Node* _Pnode)
     {
         CqhRTPPacket** result = (CqhRTPPacket**)((sbyte*)_Pnode + 2 * sizeof(void*));
         return result;
     }
 
-    internal static unsafe std.dp.dq* ConstructPacketConstIterator(std.dp.dq* _this, std.ds._Node* _Pnode, std.dp* _Plist)
+    internal static unsafe std.PacketList.ConstIterator* ConstructPacketConstIterator(std.PacketList.ConstIterator* _this, std.PacketListNodes._Node* _Pnode, std.PacketList* _Plist)
     {
-        ConstructPacketIteratorBase((std.dt*)_this);
-        *(std.ds._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
+        ConstructPacketIteratorBase((std.PacketIteratorBase*)_this);
+        *(std.PacketListNodes._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
         if (_Plist == null)
         {
             _invalid_parameter_noinfo();
@@ -1962,13 +1962,13 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe std.dt* ConstructPacketIteratorBase(std.dt* _this)
+    internal static unsafe std.PacketIteratorBase* ConstructPacketIteratorBase(std.PacketIteratorBase* _this)
     {
-        ConstructPacketIteratorBaseAux((std.du*)_this);
+        ConstructPacketIteratorBaseAux((std.PacketIteratorBaseAux*)_this);
         return _this;
     }
 
-    internal static unsafe std.du* ConstructPacketIteratorBaseAux(std.du* _this)
+    internal static unsafe std.PacketIteratorBaseAux* ConstructPacketIteratorBaseAux(std.PacketIteratorBaseAux* _this)
     {
         InitializeIterator((std._Iterator_base_aux*)_this);
         return _this;
@@ -2867,110 +2867,110 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ClearDeviceList(cf* _this)
+    internal static unsafe bool ClearDeviceList(LockedDeviceList* _this)
     {
         if (WaitForSingleObject(*(void**)((sbyte*)_this + 8 * sizeof(void*)), 10000u) != 0)
         {
             return false;
         }
-        ClearDeviceNodes((std.cg*)((sbyte*)_this + sizeof(void*)));
+        ClearDeviceNodes((std.DeviceList*)((sbyte*)_this + sizeof(void*)));
         SetEvent(*(void**)((sbyte*)_this + 8 * sizeof(void*)));
         return true;
     }
 
-    internal static unsafe std.cg.et* GetDeviceListBegin(std.cg* _this, std.cg.et* result)
+    internal static unsafe std.DeviceList.Iterator* GetDeviceListBegin(std.DeviceList* _this, std.DeviceList.Iterator* result)
     {
-        ConstructDeviceIterator(result, *NextDeviceNode(*(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*))), _this);
+        ConstructDeviceIterator(result, *NextDeviceNode(*(std.DeviceListNodes._Node**)((sbyte*)_this + 5 * sizeof(void*))), _this);
         return result;
     }
 
-    internal static unsafe void ClearDeviceNodes(std.cg* _this)
+    internal static unsafe void ClearDeviceNodes(std.DeviceList* _this)
     {
-        std.ch._Node* head = *(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*));
-        std.ch._Node* node = *NextDeviceNode(head);
+        std.DeviceListNodes._Node* head = *(std.DeviceListNodes._Node**)((sbyte*)_this + 5 * sizeof(void*));
+        std.DeviceListNodes._Node* node = *NextDeviceNode(head);
         *NextDeviceNode(head) = head;
         *PreviousDeviceNode(head) = head;
         *(int*)((sbyte*)_this + 6 * sizeof(void*)) = 0;
-        while (node != *(std.ch._Node**)((sbyte*)_this + 5 * sizeof(void*)))
+        while (node != *(std.DeviceListNodes._Node**)((sbyte*)_this + 5 * sizeof(void*)))
         {
-            std.ch._Node* next = *NextDeviceNode(node);
-            DestroyDeviceNode((std.ci*)((sbyte*)_this + 8), node);
-            DeallocateDeviceNode((std.ci*)((sbyte*)_this + 8), node, 1u);
+            std.DeviceListNodes._Node* next = *NextDeviceNode(node);
+            DestroyDeviceNode((std.DeviceNodeAllocator*)((sbyte*)_this + 8), node);
+            DeallocateDeviceNode((std.DeviceNodeAllocator*)((sbyte*)_this + 8), node, 1u);
             node = next;
         }
     }
 
-    internal static unsafe std.ch._Node** NextDeviceNode(std.ch._Node* _Pnode)
+    internal static unsafe std.DeviceListNodes._Node** NextDeviceNode(std.DeviceListNodes._Node* _Pnode)
     {
-        std.ch._Node** result = (std.ch._Node**)(_Pnode);
+        std.DeviceListNodes._Node** result = (std.DeviceListNodes._Node**)_Pnode;
         return result;
     }
 
-    internal static unsafe std.ch._Node** PreviousDeviceNode(std.ch._Node* _Pnode)
+    internal static unsafe std.DeviceListNodes._Node** PreviousDeviceNode(std.DeviceListNodes._Node* _Pnode)
     {
-        std.ch._Node** result = (std.ch._Node**)((sbyte*)_Pnode + sizeof(void*));
+        std.DeviceListNodes._Node** result = (std.DeviceListNodes._Node**)((sbyte*)_Pnode + sizeof(void*));
         return result;
     }
 
-    internal static unsafe void DeallocateDeviceNode(std.ci* _this, std.ch._Node* _Ptr, uint __unnamed001)
+    internal static unsafe void DeallocateDeviceNode(std.DeviceNodeAllocator* _this, std.DeviceListNodes._Node* _Ptr, uint __unnamed001)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe void DestroyDeviceNode(std.ci* _this, std.ch._Node* _Ptr)
+    internal static unsafe void DestroyDeviceNode(std.DeviceNodeAllocator* _this, std.DeviceListNodes._Node* _Ptr)
     {
         DestroyNodeValue(_Ptr);
     }
 
-    internal static unsafe std.cg.et* ConstructDeviceIterator(std.cg.et* _this, std.ch._Node* _Pnode, std.cg* _Plist)
+    internal static unsafe std.DeviceList.Iterator* ConstructDeviceIterator(std.DeviceList.Iterator* _this, std.DeviceListNodes._Node* _Pnode, std.DeviceList* _Plist)
     {
-        ConstructDeviceConstIterator((std.cg.es*)_this, _Pnode, _Plist);
+        ConstructDeviceConstIterator((std.DeviceList.ConstIterator*)_this, _Pnode, _Plist);
         return _this;
     }
 
-    internal static unsafe std.ch._Node* GetDeviceIteratorNode(std.cg.es* _this)
+    internal static unsafe std.DeviceListNodes._Node* GetDeviceIteratorNode(std.DeviceList.ConstIterator* _this)
     {
-        std.ch._Node* result = *(std.ch._Node**)((sbyte*)_this + sizeof(void*));
+        std.DeviceListNodes._Node* result = *(std.DeviceListNodes._Node**)((sbyte*)_this + sizeof(void*));
         return result;
     }
 
-    internal static unsafe CqhDevice** GetDeviceNodeValue(std.ch._Node* _Pnode)
+    internal static unsafe CqhDevice** GetDeviceNodeValue(std.DeviceListNodes._Node* _Pnode)
     {
         CqhDevice** result = (CqhDevice**)((sbyte*)_Pnode + 2 * sizeof(void*));
         return result;
     }
 
-    internal static unsafe uint GetDeviceListMaxSize(std.cg* _this)
+    internal static unsafe uint GetDeviceListMaxSize(std.DeviceList* _this)
     {
-        uint result = GetDeviceAllocatorMaxSize((std.eu*)((sbyte*)_this + 16));
+        uint result = GetDeviceAllocatorMaxSize((std.DeviceAllocator*)((sbyte*)_this + 16));
         return result;
     }
 
-    internal static unsafe void ConstructDevicePointer(std.eu* _this, CqhDevice** _Ptr, CqhDevice** _Val)
+    internal static unsafe void ConstructDevicePointer(std.DeviceAllocator* _this, CqhDevice** _Ptr, CqhDevice** _Val)
     {
         ConstructDeviceValue(_Ptr, _Val);
     }
 
-    internal static unsafe std.ch._Node* AllocateDeviceNode(std.ci* _this, uint _Count)
+    internal static unsafe std.DeviceListNodes._Node* AllocateDeviceNode(std.DeviceNodeAllocator* _this, uint _Count)
     {
-        std.ch._Node* result = awr(_Count, 0);
+        std.DeviceListNodes._Node* result = AllocateDeviceNodes(_Count, 0);
         return result;
     }
 
-    internal static unsafe void ConstructNodePointer(std.cj* _this, std.ch._Node** _Ptr, std.ch._Node** _Val)
+    internal static unsafe void ConstructNodePointer(std.DeviceNodePointerAllocator* _this, std.DeviceListNodes._Node** _Ptr, std.DeviceListNodes._Node** _Val)
     {
         ConstructNodeValue(_Ptr, _Val);
     }
 
-    internal static unsafe void DestroyNodePointer(std.cj* _this, std.ch._Node** _Ptr)
+    internal static unsafe void DestroyNodePointer(std.DeviceNodePointerAllocator* _this, std.DeviceListNodes._Node** _Ptr)
     {
         DestroyNodeValuePointer(_Ptr);
     }
 
-    internal static unsafe std.cg.es* ConstructDeviceConstIterator(std.cg.es* _this, std.ch._Node* _Pnode, std.cg* _Plist)
+    internal static unsafe std.DeviceList.ConstIterator* ConstructDeviceConstIterator(std.DeviceList.ConstIterator* _this, std.DeviceListNodes._Node* _Pnode, std.DeviceList* _Plist)
     {
-        ConstructDeviceIteratorBase((std.ev*)_this);
-        *(std.ch._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
+        ConstructDeviceIteratorBase((std.DeviceIteratorBase*)_this);
+        *(std.DeviceListNodes._Node**)((sbyte*)_this + sizeof(void*)) = _Pnode;
         if (_Plist == null)
         {
             _invalid_parameter_noinfo();
@@ -2979,19 +2979,19 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe std.ev* ConstructDeviceIteratorBase(std.ev* _this)
+    internal static unsafe std.DeviceIteratorBase* ConstructDeviceIteratorBase(std.DeviceIteratorBase* _this)
     {
-        ConstructDeviceIteratorBaseAux((std.ew*)_this);
+        ConstructDeviceIteratorBaseAux((std.DeviceIteratorBaseAux*)_this);
         return _this;
     }
 
-    internal static unsafe std.ew* ConstructDeviceIteratorBaseAux(std.ew* _this)
+    internal static unsafe std.DeviceIteratorBaseAux* ConstructDeviceIteratorBaseAux(std.DeviceIteratorBaseAux* _this)
     {
         InitializeIterator((std._Iterator_base_aux*)_this);
         return _this;
     }
 
-    internal static unsafe uint GetDeviceAllocatorMaxSize(std.eu* _this)
+    internal static unsafe uint GetDeviceAllocatorMaxSize(std.DeviceAllocator* _this)
     {
         uint maxCount = 1073741823u;
         uint count;
@@ -3007,7 +3007,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void DestroyNodeValue(std.ch._Node* _Ptr)
+    internal static unsafe void DestroyNodeValue(std.DeviceListNodes._Node* _Ptr)
     {
     }
 
@@ -3020,16 +3020,16 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ConstructNodeValue(std.ch._Node** _Ptr, std.ch._Node** _Val)
+    internal static unsafe void ConstructNodeValue(std.DeviceListNodes._Node** _Ptr, std.DeviceListNodes._Node** _Val)
     {
-        std.ch._Node** target = (std.ch._Node**)@new(4u, _Ptr);
+        std.DeviceListNodes._Node** target = (std.DeviceListNodes._Node**)@new(4u, _Ptr);
         if (target != null)
         {
             *target = *_Val;
         }
     }
 
-    internal static unsafe void DestroyNodeValuePointer(std.ch._Node** _Ptr)
+    internal static unsafe void DestroyNodeValuePointer(std.DeviceListNodes._Node** _Ptr)
     {
     }
 

@@ -47,12 +47,12 @@ internal struct s_ValdaRenRtspStreamDefinitions
 
 // The locked lists: a word, the STL list, then the lock event (all pointer-sized words).
 [StructLayout(LayoutKind.Sequential, Size = 72)]
-internal struct dn
+internal struct LockedPacketList
 {
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 72)]
-internal struct cf
+internal struct LockedDeviceList
 {
 }
 

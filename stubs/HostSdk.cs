@@ -34,7 +34,7 @@ internal struct CqhCamera
 {
 }
 
-// The hardware: name (+288) and version (+544) of 256 bytes each, the device list (cf) at +800,
+// The hardware: name (+288) and version (+544) of 256 bytes each, the locked device list at +800,
 // then the last reset reply: result, context id, value.
 [StructLayout(LayoutKind.Sequential, Size = 888)]
 internal struct CqhHardware
@@ -97,22 +97,22 @@ internal struct s_SequenceParameterSet { }
 
 internal partial class Module1
 {
-    internal static unsafe cf* GetHardwareDeviceList(CqhHardware* _this)
+    internal static unsafe LockedDeviceList* GetHardwareDeviceList(CqhHardware* _this)
     {
-        return (cf*)((byte*)_this + 800);
+        return (LockedDeviceList*)((byte*)_this + 800);
     }
 
     public static unsafe partial CqhHardware* ConstructHardware(CqhHardware* _this)
     {
-        cf* devices = GetHardwareDeviceList(_this);
-        std.cg* list = (std.cg*)((byte*)devices + sizeof(void*));
+        LockedDeviceList* devices = GetHardwareDeviceList(_this);
+        std.DeviceList* list = (std.DeviceList*)((byte*)devices + sizeof(void*));
         std._Aux_cont* container = (std._Aux_cont*)@new((uint)sizeof(void*));
-        *(std.cg**)container = list;
+        *(std.DeviceList**)container = list;
         *(std._Aux_cont**)list = container;
-        std.ch._Node* head = AllocateDeviceNode((std.ci*)((byte*)list + 8), 1u);
+        std.DeviceListNodes._Node* head = AllocateDeviceNode((std.DeviceNodeAllocator*)((byte*)list + 8), 1u);
         *NextDeviceNode(head) = head;
         *PreviousDeviceNode(head) = head;
-        *(std.ch._Node**)((byte*)list + 5 * sizeof(void*)) = head;
+        *(std.DeviceListNodes._Node**)((byte*)list + 5 * sizeof(void*)) = head;
         *(int*)((byte*)list + 6 * sizeof(void*)) = 0;
         *(void**)((byte*)devices + 8 * sizeof(void*)) = CreateEventA(null, 0, 1, null);
         return _this;
@@ -120,29 +120,29 @@ internal partial class Module1
 
     public static unsafe partial void HardwareAddDevice(CqhHardware* _this, void* pDevice)
     {
-        cf* devices = GetHardwareDeviceList(_this);
-        std.cg* list = (std.cg*)((byte*)devices + sizeof(void*));
+        LockedDeviceList* devices = GetHardwareDeviceList(_this);
+        std.DeviceList* list = (std.DeviceList*)((byte*)devices + sizeof(void*));
         WaitForSingleObject(*(void**)((byte*)devices + 8 * sizeof(void*)), 10000u);
-        std.ch._Node* head = *(std.ch._Node**)((byte*)list + 5 * sizeof(void*));
-        std.ch._Node* node = AllocateDeviceNode((std.ci*)((byte*)list + 8), 1u);
+        std.DeviceListNodes._Node* head = *(std.DeviceListNodes._Node**)((byte*)list + 5 * sizeof(void*));
+        std.DeviceListNodes._Node* node = AllocateDeviceNode((std.DeviceNodeAllocator*)((byte*)list + 8), 1u);
         *NextDeviceNode(node) = head;
         *PreviousDeviceNode(node) = *PreviousDeviceNode(head);
         *NextDeviceNode(*PreviousDeviceNode(head)) = node;
         *PreviousDeviceNode(head) = node;
-        ConstructDevicePointer((std.eu*)((byte*)list + 16), GetDeviceNodeValue(node), (CqhDevice**)&pDevice);
+        ConstructDevicePointer((std.DeviceAllocator*)((byte*)list + 16), GetDeviceNodeValue(node), (CqhDevice**)&pDevice);
         *(int*)((byte*)list + 6 * sizeof(void*)) += 1;
         SetEvent(*(void**)((byte*)devices + 8 * sizeof(void*)));
     }
 
     public static unsafe partial CqhCamera* HardwareGetCamera(CqhHardware* _this, uint nCameraID)
     {
-        cf* devices = GetHardwareDeviceList(_this);
-        std.cg* list = (std.cg*)((byte*)devices + sizeof(void*));
+        LockedDeviceList* devices = GetHardwareDeviceList(_this);
+        std.DeviceList* list = (std.DeviceList*)((byte*)devices + sizeof(void*));
         CqhCamera* camera = null;
         WaitForSingleObject(*(void**)((byte*)devices + 8 * sizeof(void*)), 10000u);
-        std.cg.et iterator;
-        std.ch._Node* node = GetDeviceIteratorNode((std.cg.es*)GetDeviceListBegin(list, &iterator));
-        for (; node != *(std.ch._Node**)((byte*)list + 5 * sizeof(void*)); node = *NextDeviceNode(node))
+        std.DeviceList.Iterator iterator;
+        std.DeviceListNodes._Node* node = GetDeviceIteratorNode((std.DeviceList.ConstIterator*)GetDeviceListBegin(list, &iterator));
+        for (; node != *(std.DeviceListNodes._Node**)((byte*)list + 5 * sizeof(void*)); node = *NextDeviceNode(node))
         {
             if (DeviceGetId(*GetDeviceNodeValue(node)) == nCameraID)
             {

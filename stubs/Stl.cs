@@ -6,46 +6,46 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-    internal struct p { }
+    internal struct bad_alloc { }
     internal struct exception { }
     internal struct _Container_base_aux { }
     internal struct _Aux_cont { }
     internal struct _Iterator_base_aux { }
-    internal struct ci { }
-    internal struct cj { }
-    internal struct eu { }
-    internal struct dt { }
-    internal struct du { }
-    internal struct ev { }
-    internal struct ew { }
+    internal struct DeviceNodeAllocator { }
+    internal struct DeviceNodePointerAllocator { }
+    internal struct DeviceAllocator { }
+    internal struct PacketIteratorBase { }
+    internal struct PacketIteratorBaseAux { }
+    internal struct DeviceIteratorBase { }
+    internal struct DeviceIteratorBaseAux { }
 
     [StructLayout(LayoutKind.Sequential, Size = 56)]
-    internal struct dp
+    internal struct PacketList
     {
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal struct dq { }
+        internal struct ConstIterator { }
 
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal struct dr { }
+        internal struct Iterator { }
     }
 
-    internal struct ds
+    internal struct PacketListNodes
     {
         [StructLayout(LayoutKind.Sequential, Size = 24)]
         internal struct _Node { }
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 56)]
-    internal struct cg
+    internal struct DeviceList
     {
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal struct es { }
+        internal struct ConstIterator { }
 
         [StructLayout(LayoutKind.Sequential, Size = 16)]
-        internal struct et { }
+        internal struct Iterator { }
     }
 
-    internal struct ch
+    internal struct DeviceListNodes
     {
         [StructLayout(LayoutKind.Sequential, Size = 24)]
         internal struct _Node { }
@@ -54,13 +54,13 @@ namespace std
 
 internal partial class Module1
 {
-    internal static unsafe CqhRTPPacket** ash(std.dp* _this)
+    internal static unsafe CqhRTPPacket** GetPacketListFront(std.PacketList* _this)
     {
-        std.dp.dr iterator;
+        std.PacketList.Iterator iterator;
         return DereferencePacketIterator(GetPacketListBegin(_this, &iterator));
     }
 
-    internal static unsafe std._Container_base_aux* aqs(std._Iterator_base_aux* _this)
+    internal static unsafe std._Container_base_aux* GetIteratorContainer(std._Iterator_base_aux* _this)
     {
         if (*(void**)_this == null)
         {
@@ -69,8 +69,8 @@ internal partial class Module1
         return GetContainer(*(std._Aux_cont**)_this);
     }
 
-    internal static unsafe std.ch._Node* awr(uint _Count, int __unnamed001)
+    internal static unsafe std.DeviceListNodes._Node* AllocateDeviceNodes(uint _Count, int __unnamed001)
     {
-        return (std.ch._Node*)@new((uint)(_Count * sizeof(std.ch._Node)));
+        return (std.DeviceListNodes._Node*)@new((uint)(_Count * sizeof(std.DeviceListNodes._Node)));
     }
 }

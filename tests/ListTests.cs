@@ -36,10 +36,10 @@ public unsafe class ListTests
 
     // A packet queue as the driver lays it out: a word, the list (container word, allocators, head,
     // size) and the lock event, every word pointer-sized.
-    private static dn* NewQueue(Native native, params CqhRTPPacket*[] packets)
+    private static LockedPacketList* NewQueue(Native native, params CqhRTPPacket*[] packets)
     {
         int word = sizeof(void*);
-        dn* queue = native.New<dn>();
+        LockedPacketList* queue = native.New<LockedPacketList>();
         byte* list = (byte*)queue + word;
         void** container = (void**)native.Bytes(word);
         *container = list;
@@ -69,10 +69,10 @@ public unsafe class ListTests
         {
             CqhRTPPacket* first = (CqhRTPPacket*)native.Bytes(8);
             CqhRTPPacket* second = (CqhRTPPacket*)native.Bytes(8);
-            dn* queue = NewQueue(native, first, second);
+            LockedPacketList* queue = NewQueue(native, first, second);
             Assert.True(Module1.PeekFirstPacket(queue) == first);
             Assert.True(Module1.PeekFirstPacket(queue) == first);
-            Assert.Equal(2u, Module1.GetPacketListSize((std.dp*)((byte*)queue + sizeof(void*))));
+            Assert.Equal(2u, Module1.GetPacketListSize((std.PacketList*)((byte*)queue + sizeof(void*))));
 
             Assert.True(Module1.PeekFirstPacket(NewQueue(native)) == null);
         }
